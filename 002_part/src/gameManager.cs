@@ -227,7 +227,7 @@ public class gameManager : MonoBehaviour {
     public GameObject bottomBall;
     public GameObject topBallPrefab;
     public GameObject bottomBallPrefab;
-    public guiAndroidGameCenter guiAndroidGameCenterScript;
+    public gameCenter guiAndroidGameCenterScript;
     private int levelCount;
 
     private float screenMiddlePixel;
@@ -248,7 +248,7 @@ public class gameManager : MonoBehaviour {
     private int milestoneNumber = 0;
     private bool nextIsMilestone = false;
 
-    public soundContr SCScript;
+    public SoundController SCScript;
     public toggleFade toggleFadeScript;
     public Camera Cam;
 
@@ -1020,6 +1020,7 @@ public class gameManager : MonoBehaviour {
         bestScoreLabel.SetActive(fl);
     }
 	void lost(Vector3 pos){
+        SCScript.loseSound();
         showContinueBtn();
         SCScript.BackgroundMusicSound();
         // calculateScore runs before the labels are hidden and before the leaderboard submit,
@@ -1281,7 +1282,7 @@ public class gameManager : MonoBehaviour {
     public shieldLivesScript shieldLivesScr;
     public GameObject btn1Store;
     public GameObject btn3Store;
-    public gameCenterScript gamecenterScript;
+    public gameCenter gamecenterScript;
     public shareTextScript shareScr;
     private int bothWasCalled;
 
