@@ -197,6 +197,8 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<Object> destroying = new List<Object>();
         static int frame;
+        // Sixty float steps of 1/60 s can fall short of one second.
+        const float Epsilon = 0.0001f;
 
         /// <summary>An object outside the scene, as a prefab is: Instantiate copies it into the scene.</summary>
         public static GameObject Prefab(string name, Transform parent = null)
@@ -232,7 +234,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour m in scripts.Where(m => m.started && m.gameObject.activeInHierarchy && !m.gone))
                 Message(m, "Update");
-            foreach (Call call in invokes.Where(i => i.due <= Time.time).ToList())
+            foreach (Call call in invokes.Where(i => i.due <= Time.time + Epsilon).ToList())
             {
                 invokes.Remove(call);
                 if (!call.owner.gone) Message(call.owner, call.method);
@@ -240,7 +242,7 @@ namespace UnityEngine
             foreach (Routine r in routines.ToList())
             {
                 if (r.owner.gone || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
-                else if (r.frame < frame && r.until <= Time.time && !Step(r)) routines.Remove(r);
+                else if (r.frame < frame && r.until <= Time.time + Epsilon && !Step(r)) routines.Remove(r);
             }
             foreach (Object o in destroying.ToList()) Remove(o);
             destroying.Clear();

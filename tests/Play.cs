@@ -43,10 +43,27 @@ public static class Play
 
     public static int Rows() => GameObject.FindGameObjectsWithTag("spike").Select(s => Math.Round(s.transform.position.x, 2)).Distinct().Count();
 
+    /// <summary>Waits, a frame at a time, until done or the time is up; returns what was printed.</summary>
+    public static string Until(Func<bool> done, float seconds = 10, bool dodge = false)
+    {
+        string said = "";
+        for (int frame = 0; frame < seconds * 60 && !done(); frame++)
+        {
+            output.GetStringBuilder().Clear();
+            if (dodge) Dodge(1 / 60f);
+            else Host.Run("wait 0.0167");
+            said += Output;
+        }
+        return said;
+    }
+
+    public static bool Lost() => gameManager.Instance.lostWindow.activeSelf;
+
+    static readonly HashSet<GameObject> seen = new HashSet<GameObject>();
+
     /// <summary>Plays on as a player who watches the screen: a spike coming at a ball's side gets a jump.</summary>
     public static void Dodge(float seconds)
     {
-        HashSet<GameObject> seen = new HashSet<GameObject>();
         float ballX = gameManager.Instance.topBallSpawnPos.transform.position.x;
         for (int frame = 0; frame < seconds * 60; frame++)
         {

@@ -109,6 +109,8 @@ public class SoundController : MonoBehaviour
 		        	if(BackgroundMusicAudio) BackgroundMusicAudio.volume = 0.1f;
 					}
 		    public virtual void upBGMusic (){
+		        	// Back to the volume that BackgroundMusicSound gives the music.
+		        	if(BackgroundMusicAudio) BackgroundMusicAudio.volume = 0.4f;
             	}
 		
 		/// <summary>
@@ -244,7 +246,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void resumeBGMusic (){
-	        	
+	        	if(BackgroundMusicAudio) BackgroundMusicAudio.volume = 0.4f;
 				}
 		     public virtual void stopBGMusic (){
 		        // This mutes the music rather than stopping it, so playback keeps its position and
