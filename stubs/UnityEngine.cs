@@ -74,6 +74,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             self = value;
             if (!was && activeInHierarchy) Engine.Enable(this);
+            if (was && !activeInHierarchy) Engine.routines.RemoveAll(r => !r.owner.gameObject.activeInHierarchy);
         }
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
