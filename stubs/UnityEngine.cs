@@ -178,7 +178,6 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) => children[index];
-        public int childCount => children.Count;
     }
 
     public class WaitForSeconds
