@@ -10,7 +10,7 @@ public static class Scene
     /// <summary>An object at x, y (from its parent); a text makes it a text mesh, a button gets a collider.</summary>
     static GameObject Make(string name, float x, float y, GameObject parent = null, string text = null, bool button = false, float width = 2, float height = 0.8f, bool prefab = false)
     {
-        GameObject go = prefab ? Engine.Prefab(name, parent?.transform) : new GameObject(name);
+        GameObject go = prefab ? Engine.Prefab(name) : new GameObject(name);
         go.transform.parent = parent?.transform;
         go.transform.localPosition = new Vector3(x, y);
         if (text != null)

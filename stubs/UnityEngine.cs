@@ -201,11 +201,10 @@ namespace UnityEngine
         const float Epsilon = 0.0001f;
 
         /// <summary>An object outside the scene, as a prefab is: Instantiate copies it into the scene.</summary>
-        public static GameObject Prefab(string name, Transform parent = null)
+        public static GameObject Prefab(string name)
         {
             GameObject prefab = new GameObject(name);
             objects.Remove(prefab);
-            prefab.transform.parent = parent;
             return prefab;
         }
 
