@@ -65,8 +65,9 @@ public static class Scene
         GameObject sound = Make("SoundController", 0, 0);
         SoundController soundController = sound.AddComponent<SoundController>();
         sound.AddComponent<keepThroughLevels>();
+        // Blank clips: one second of silence each.
         foreach (FieldInfo clip in typeof(SoundController).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-            clip.SetValue(soundController, new AudioClip(clip.Name));
+            clip.SetValue(soundController, new AudioClip(clip.Name) { length = 1 });
 
         GameObject manager = Make("gameManager", 0, 0);
         gameManager gm = manager.AddComponent<gameManager>();

@@ -101,7 +101,7 @@ public class CoreLoopTests
         for (int i = 0; i < 100 && !gm.lostWindow.activeSelf; i++) said += Play.Run("wait 0.1");
         Assert.True(gm.lostWindow.activeSelf);
         Assert.Contains("sound: play lose", said);
-        Assert.True(said.IndexOf("sound: play lose") < said.IndexOf("sound: play BackgroundMusic"));
+        Assert.DoesNotContain("sound: stop lose", said);
         Assert.True(gm.fire.activeSelf);
         Assert.Equal(-5, gm.fire.transform.position.x, 1);
         int rows = Play.Rows();

@@ -339,9 +339,9 @@ public class shoot : MonoBehaviour
 	//called when poslouchác vyvolá smrt
 	public virtual void  lost ( Vector3 pos  ){
 
-		SCScript.loseSound();
-		
 		SCScript.BackgroundMusicSound();
+		
+		SCScript.loseSound();
 		
 		calculateScore();
 		

@@ -1020,9 +1020,9 @@ public class gameManager : MonoBehaviour {
         bestScoreLabel.SetActive(fl);
     }
 	void lost(Vector3 pos){
-        SCScript.loseSound();
         showContinueBtn();
         SCScript.BackgroundMusicSound();
+        SCScript.loseSound();
         // calculateScore runs before the labels are hidden and before the leaderboard submit,
         // which reads the best score it has just written.
         calculateScore();
