@@ -510,14 +510,14 @@ public class shoot : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Steps over real time, not game time, so it keeps going while the game is paused. The step is
-	/// the whole time since oldTime, not the frame time, so each frame adds more than the last.
+	/// Steps over real time, not game time, so it keeps going while the game is paused. The fade
+	/// takes length seconds from oldTime.
 	/// </summary>
 	public virtual IEnumerator  FadeOut ( float start  ,   float end  ,   float length  ){
 		
 		// With no hint on screen the coroutine ends at once and deleteTutText is never called.
 		if(tutTextObject != null ){
-			for (float i = 0.0f; i < 1.0f; i += (Time.realtimeSinceStartup-oldTime) * (1 / length)) {
+			for (float i = 0.0f; i < 1.0f; i = (Time.realtimeSinceStartup-oldTime) * (1 / length)) {
 			   float a = Mathf.Lerp(start, end, i);
 			   Color color = tutTextObject.GetComponent<Renderer>().material.color;
 			   color.a = a;
