@@ -33,10 +33,10 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Takes effect at the end of the frame.</summary>
-        public static void Destroy(Object o)
+        /// <summary>Takes effect at the end of the frame, after t seconds of scaled time when given.</summary>
+        public static void Destroy(Object o, float t = 0)
         {
-            if (o) Engine.destroying.Add(o);
+            if (o) Engine.destroying.Add((o, Time.time + t));
         }
 
         public static void DontDestroyOnLoad(Object o) { }
@@ -195,7 +195,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Call> invokes = new List<Call>();
         internal static readonly List<Routine> routines = new List<Routine>();
-        internal static readonly List<Object> destroying = new List<Object>();
+        internal static readonly List<(Object o, float due)> destroying = new List<(Object, float)>();
         static int frame;
         // Sixty float steps of 1/60 s can fall short of one second.
         const float Epsilon = 0.0001f;
@@ -243,8 +243,11 @@ namespace UnityEngine
                 if (r.owner.gone || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
                 else if (r.frame < frame && r.until <= Time.time + Epsilon && !Step(r)) routines.Remove(r);
             }
-            foreach (Object o in destroying.ToList()) Remove(o);
-            destroying.Clear();
+            foreach (var d in destroying.Where(d => d.due <= Time.time + Epsilon).ToList())
+            {
+                destroying.Remove(d);
+                Remove(d.o);
+            }
         }
 
         internal static IEnumerable<Component> Live() =>

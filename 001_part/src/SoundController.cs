@@ -116,7 +116,8 @@ public class SoundController : MonoBehaviour
 		/// <summary>
 		/// Each one-shot method attaches a fresh AudioSource and plays on it. Repeated calls
 		/// therefore overlap instead of cutting each other off, and the field keeps only the latest
-		/// source.
+		/// source. Each source is destroyed once its clip has played; a music method destroys its
+		/// previous source.
 		/// </summary>
 		public virtual void coinSound (){
 			hitCoinAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
@@ -125,6 +126,7 @@ public class SoundController : MonoBehaviour
 			hitCoinAudio.clip=hitCoin;
 			hitCoinAudio.volume = hitCoinVolume;
 			hitCoinAudio.Play();
+			Destroy(hitCoinAudio, hitCoin.length);
 			}
 		
 		/// <summary>
@@ -158,6 +160,7 @@ public class SoundController : MonoBehaviour
 			jumpAudio.clip=jump;
 			jumpAudio.volume = jumpVolume;
 			jumpAudio.Play();
+			Destroy(jumpAudio, jump.length);
 			}
 		
 		public virtual void knockSound (){
@@ -167,6 +170,7 @@ public class SoundController : MonoBehaviour
 			crackEggAudio.clip=crackEgg;
 			crackEggAudio.volume = crackEggVolume;
 			crackEggAudio.Play();
+			Destroy(crackEggAudio, crackEgg.length);
 			}
 		
 		public virtual void dinoAppearSound (){
@@ -176,6 +180,7 @@ public class SoundController : MonoBehaviour
 			dinoAppearAudio.clip=dinoAppear;
 			dinoAppearAudio.volume = dinoAppearVolume;
 			dinoAppearAudio.Play();
+			Destroy(dinoAppearAudio, dinoAppear.length);
 			}
 		
 		public virtual void StopAllAudio (){
@@ -193,6 +198,7 @@ public class SoundController : MonoBehaviour
 			applauseAudio.clip=applause;
 			applauseAudio.volume = applauseVolume;
 			applauseAudio.Play();
+			Destroy(applauseAudio, applause.length);
 			}
 		
 		public virtual void loseSound (){
@@ -201,6 +207,7 @@ public class SoundController : MonoBehaviour
 			loseAudio.clip=lose;
 			loseAudio.volume = loseVolume;
 			loseAudio.Play();
+			Destroy(loseAudio, lose.length);
 			}
 		
 		public virtual void glassBreakSound (){
@@ -209,6 +216,7 @@ public class SoundController : MonoBehaviour
 			glassBreakAudio.clip=glassBreak;
 			glassBreakAudio.volume = glassBreakVolume;
 			glassBreakAudio.Play();
+			Destroy(glassBreakAudio, glassBreak.length);
 			}
 		
 		public virtual void clickSound (){
@@ -218,12 +226,14 @@ public class SoundController : MonoBehaviour
 			clickAudio.clip=click;
 			clickAudio.volume = clickVolume;
 			clickAudio.Play();
+			Destroy(clickAudio, click.length);
 			}
 		
 		public virtual void BackgroundMusicSound (){
 			// All audio is stopped before the new source is added, so the stop call cannot silence
 			// the music that is about to start.
 			StopAllAudio ();
+			if(BackgroundMusicAudio) Destroy(BackgroundMusicAudio);
 			BackgroundMusicAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 			BackgroundMusicAudio.loop=true;
 			BackgroundMusicAudio.clip=BackgroundMusic;
@@ -237,6 +247,7 @@ public class SoundController : MonoBehaviour
 			// Any playing background, intro or final-scene track is stopped first, so only one
 			// music track plays at a time.
 			StopAllAudio ();
+			if(LevelMusicAudio) Destroy(LevelMusicAudio);
 			LevelMusicAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 			LevelMusicAudio.loop=true;
 			LevelMusicAudio.clip=LevelMusic;
@@ -261,6 +272,7 @@ public class SoundController : MonoBehaviour
 			freezAudio.clip=freez;
 			freezAudio.volume = freezVolume;
 			freezAudio.Play();
+			Destroy(freezAudio, freez.length);
 			}
 		
 		public virtual void applause2Sound (){
@@ -270,6 +282,7 @@ public class SoundController : MonoBehaviour
 			// The volume is fixed at 1 here, so applause2Volume has no effect on this source.
 			applause2Audio.volume = 1;
 			applause2Audio.Play();
+			Destroy(applause2Audio, applause2.length);
 			}
 		
 		public virtual void cameraSound (){
@@ -279,6 +292,7 @@ public class SoundController : MonoBehaviour
 			cameraAudio.clip=cameraS;
 			cameraAudio.volume = cameraVolume;
 			cameraAudio.Play();
+			Destroy(cameraAudio, cameraS.length);
 			}
 		
 		public virtual void catapultSounds (){
@@ -287,12 +301,14 @@ public class SoundController : MonoBehaviour
 			catapultSoundAudio.clip=catapultSound;
 			catapultSoundAudio.volume = catapultSoundVolume;
 			catapultSoundAudio.Play();
+			Destroy(catapultSoundAudio, catapultSound.length);
 			}
 		
 		public virtual void introSound (){
 			BackgroundMusicAudio.Stop();
 			// Every other source is stopped before the intro is added, so the intro plays alone.
 			StopAllAudio ();
+			if(introAudio) Destroy(introAudio);
 			introAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 			introAudio.loop=false;
 			introAudio.clip=intro;
@@ -315,6 +331,7 @@ public class SoundController : MonoBehaviour
 			eggHatchingAudio.clip=eggHatching;
 			eggHatchingAudio.volume = eggHatchingVolume;
 			eggHatchingAudio.Play();
+			Destroy(eggHatchingAudio, eggHatching.length);
 			}
 		
 		public virtual void ratSound (){
@@ -323,6 +340,7 @@ public class SoundController : MonoBehaviour
 			ratAudio.clip=rat;
 			ratAudio.volume = ratVolume;
 			ratAudio.Play();
+			Destroy(ratAudio, rat.length);
 			}
 		
 		public virtual void blinkSound (){
@@ -331,6 +349,7 @@ public class SoundController : MonoBehaviour
 			blinkAudio.clip=blink;
 			blinkAudio.volume = blinkVolume;
 			blinkAudio.Play();
+			Destroy(blinkAudio, blink.length);
 			}
 		
 		public virtual void qmSound (){
@@ -339,6 +358,7 @@ public class SoundController : MonoBehaviour
 			qmAudio.clip=qm;
 			qmAudio.volume = qmVolume;
 			qmAudio.Play();
+			Destroy(qmAudio, qm.length);
 			qmAudio.pitch=1.5f;
 			}
 		
@@ -348,12 +368,14 @@ public class SoundController : MonoBehaviour
 			teleportAudio.clip=teleport;
 			teleportAudio.volume = teleportVolume;
 			teleportAudio.Play();
+			Destroy(teleportAudio, teleport.length);
 			}
 		
 		public virtual void finalSceneSound (){
 			// The final-scene track loops and replaces all other audio, in the same way as the
 			// level and background music.
 			StopAllAudio ();
+			if(finalSceneAudio) Destroy(finalSceneAudio);
 			finalSceneAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 			finalSceneAudio.loop=true;
 			finalSceneAudio.clip=finalScene;
@@ -367,6 +389,7 @@ public class SoundController : MonoBehaviour
 			mommyAudio.clip=mommy;
 			mommyAudio.volume = mommyVolume;
 			mommyAudio.Play();
+			Destroy(mommyAudio, mommy.length);
 			}
 		
 		public virtual void rollingBallSound (){
@@ -375,6 +398,7 @@ public class SoundController : MonoBehaviour
 			rollingBallAudio.clip=rollingBall;
 			rollingBallAudio.volume = rollingBallVolume;
 			rollingBallAudio.Play();
+			Destroy(rollingBallAudio, rollingBall.length);
 			}
 		
 		public virtual void eggHatchingShorterSound (){
@@ -383,6 +407,7 @@ public class SoundController : MonoBehaviour
 			eggHatchingShorterAudio.clip=eggHatchingShorter;
 			eggHatchingShorterAudio.volume = eggHatchingShorterVolume;
 			eggHatchingShorterAudio.Play();
+			Destroy(eggHatchingShorterAudio, eggHatchingShorter.length);
 			}
 		
 	}
