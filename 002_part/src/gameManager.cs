@@ -984,7 +984,7 @@ public class gameManager : MonoBehaviour {
                 shieldNumText.GetComponent<TextMesh>().text = shieldCount.ToString();
                 yield return new WaitForSeconds(0.1F);
             }
-            if(shieldCount > 1)
+            if(shieldCount > 0)
             {
                 bigBallSize();
             }
