@@ -219,7 +219,7 @@ public class shoot : MonoBehaviour
 		// to spawnedSpikeCount.
 		if(nextIsMilestone){
 			//spawnout sloupek
-			GameObject milestone = (GameObject)Instantiate(milestonePrefab, spikeSpawnPos.transform.position, milestonePrefab.transform.rotation);  
+			Instantiate(milestonePrefab, spikeSpawnPos.transform.position, milestonePrefab.transform.rotation);  
 			
 			nextIsMilestone=false;
 			milestoneNumber++;
@@ -234,34 +234,34 @@ public class shoot : MonoBehaviour
 			switch(randomNum)
 			{
 				case 1:
-				GameObject spikeBottomB = (GameObject)Instantiate(spikePrefab, spikeSpawnPos.transform.position, spikePrefab.transform.rotation);  
-				GameObject spikeB11 = (GameObject)Instantiate(spikeBottomBigPrefab, bottomMiddlePos.transform.position, spikeBottomBigPrefab.transform.rotation);  
+				Instantiate(spikePrefab, spikeSpawnPos.transform.position, spikePrefab.transform.rotation);  
+				Instantiate(spikeBottomBigPrefab, bottomMiddlePos.transform.position, spikeBottomBigPrefab.transform.rotation);  
 				added = false;
 				break;
 				
 				case 2:
 				
-				GameObject TopBigSpike = (GameObject)Instantiate(spikePrefab, bottomSpikeSpawnPos.transform.position, spikePrefab.transform.rotation);  
-				GameObject topBigSpike = (GameObject)Instantiate(spikeTopBigPrefab, topMiddlePos.transform.position, spikeTopBigPrefab.transform.rotation);  
+				Instantiate(spikePrefab, bottomSpikeSpawnPos.transform.position, spikePrefab.transform.rotation);  
+				Instantiate(spikeTopBigPrefab, topMiddlePos.transform.position, spikeTopBigPrefab.transform.rotation);  
 				added = false;
 				break;
 				
 				case 3:
 				
-				GameObject gameObjectTopB = (GameObject)Instantiate(spikePrefab, spikeSpawnPos.transform.position, spikePrefab.transform.rotation);
-				GameObject gameObjectBottomB = (GameObject)Instantiate(spikeB, bottomSpikeSpawnPos.transform.position, spikeB.transform.rotation);
+				Instantiate(spikePrefab, spikeSpawnPos.transform.position, spikePrefab.transform.rotation);
+				Instantiate(spikeB, bottomSpikeSpawnPos.transform.position, spikeB.transform.rotation);
 				added = false;
 				break;
 				
 				case 4:
 				
-				GameObject bigSpikeCenter = (GameObject)Instantiate(spike2BigPrefab, centerSpikeSpawnPos.transform.position, spike2BigPrefab.transform.rotation);
+				Instantiate(spike2BigPrefab, centerSpikeSpawnPos.transform.position, spike2BigPrefab.transform.rotation);
 				added = false;
 				break;
 				
 				case 5:
 				
-				GameObject spikeLongCenter = (GameObject)Instantiate(spikeLongPrefab, centerSpikeSpawnPos.transform.position, spikePrefab.transform.rotation);
+				Instantiate(spikeLongPrefab, centerSpikeSpawnPos.transform.position, spikePrefab.transform.rotation);
 				added = false;
 				break;
 				
@@ -415,21 +415,21 @@ public class shoot : MonoBehaviour
 			
 			tutTextObject = (GameObject)Instantiate(tutText, bottomTutSpawnPos.transform.position, tutText.transform.rotation);
 			
-			tutTextObjectText = (TextMesh)tutTextObject.GetComponent(typeof(TextMesh));
+			tutTextObjectText = tutTextObject.GetComponent<TextMesh>();
 			tutTextObjectText.text = "tap lower side";
 			
 		}else if(tutFase == 3){
 		
 			tutTextObject = (GameObject)Instantiate(tutText, centerTutSpawnPos.transform.position, tutText.transform.rotation);
 			
-			tutTextObjectText = (TextMesh)tutTextObject.GetComponent(typeof(TextMesh));
+			tutTextObjectText = tutTextObject.GetComponent<TextMesh>();
 			tutTextObjectText.text = "tap and hold both sides";
 			
 		}else if(tutFase == 5){
 		
 			tutTextObject = (GameObject)Instantiate(tutText, centerTutSpawnPos.transform.position, tutText.transform.rotation);
 			
-			tutTextObjectText = (TextMesh)tutTextObject.GetComponent(typeof(TextMesh));
+			tutTextObjectText = tutTextObject.GetComponent<TextMesh>();
 			tutTextObjectText.text = "Avoid ice cubes on your way!";
 			
 			Invoke("showStartGameBTN",2);
