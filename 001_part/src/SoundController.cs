@@ -95,7 +95,7 @@ public class SoundController : MonoBehaviour
 		/// </summary>
 		public virtual void Start (){
 			BackgroundMusicSound ();
-			windAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			windAudio = gameObject.AddComponent<AudioSource>();
 			
 		}
 		
@@ -120,7 +120,7 @@ public class SoundController : MonoBehaviour
 		/// previous source.
 		/// </summary>
 		public virtual void coinSound (){
-			hitCoinAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			hitCoinAudio = gameObject.AddComponent<AudioSource>();
 			hitCoinAudio.loop=false;
 			hitCoinAudio.playOnAwake=false;
 			hitCoinAudio.clip=hitCoin;
@@ -154,7 +154,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void jumpSound (){
-			jumpAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			jumpAudio = gameObject.AddComponent<AudioSource>();
 			jumpAudio.loop=false;
 			jumpAudio.playOnAwake=false;
 			jumpAudio.clip=jump;
@@ -164,7 +164,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void knockSound (){
-			crackEggAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			crackEggAudio = gameObject.AddComponent<AudioSource>();
 			crackEggAudio.loop=false;
 			crackEggAudio.playOnAwake=false;
 			crackEggAudio.clip=crackEgg;
@@ -174,7 +174,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void dinoAppearSound (){
-			dinoAppearAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			dinoAppearAudio = gameObject.AddComponent<AudioSource>();
 			dinoAppearAudio.loop=false;
 			dinoAppearAudio.playOnAwake=false;
 			dinoAppearAudio.clip=dinoAppear;
@@ -193,7 +193,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void applauseSound (){
-			applauseAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			applauseAudio = gameObject.AddComponent<AudioSource>();
 			applauseAudio.loop=false;
 			applauseAudio.clip=applause;
 			applauseAudio.volume = applauseVolume;
@@ -202,7 +202,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void loseSound (){
-			loseAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			loseAudio = gameObject.AddComponent<AudioSource>();
 			loseAudio.loop=false;
 			loseAudio.clip=lose;
 			loseAudio.volume = loseVolume;
@@ -211,7 +211,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void glassBreakSound (){
-			glassBreakAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			glassBreakAudio = gameObject.AddComponent<AudioSource>();
 			glassBreakAudio.loop=false;
 			glassBreakAudio.clip=glassBreak;
 			glassBreakAudio.volume = glassBreakVolume;
@@ -220,7 +220,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void clickSound (){
-			clickAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			clickAudio = gameObject.AddComponent<AudioSource>();
 			clickAudio.loop=false;
 			clickAudio.playOnAwake=false;
 			clickAudio.clip=click;
@@ -234,7 +234,7 @@ public class SoundController : MonoBehaviour
 			// the music that is about to start.
 			StopAllAudio ();
 			if(BackgroundMusicAudio) Destroy(BackgroundMusicAudio);
-			BackgroundMusicAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			BackgroundMusicAudio = gameObject.AddComponent<AudioSource>();
 			BackgroundMusicAudio.loop=true;
 			BackgroundMusicAudio.clip=BackgroundMusic;
 			// The volume is fixed at 0.4 here, so BackgroundMusicVolume has no effect on this
@@ -248,7 +248,7 @@ public class SoundController : MonoBehaviour
 			// music track plays at a time.
 			StopAllAudio ();
 			if(LevelMusicAudio) Destroy(LevelMusicAudio);
-			LevelMusicAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			LevelMusicAudio = gameObject.AddComponent<AudioSource>();
 			LevelMusicAudio.loop=true;
 			LevelMusicAudio.clip=LevelMusic;
 			// The volume is fixed at 1 here, so LevelMusicVolume has no effect on this source.
@@ -266,7 +266,7 @@ public class SoundController : MonoBehaviour
 				}
 		
 		public virtual void freezSound (){
-			freezAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			freezAudio = gameObject.AddComponent<AudioSource>();
 			freezAudio.loop=false;
 			freezAudio.playOnAwake=false;
 			freezAudio.clip=freez;
@@ -276,7 +276,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void applause2Sound (){
-			applause2Audio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			applause2Audio = gameObject.AddComponent<AudioSource>();
 			applause2Audio.loop=false;
 			applause2Audio.clip=applause2;
 			// The volume is fixed at 1 here, so applause2Volume has no effect on this source.
@@ -286,7 +286,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void cameraSound (){
-			cameraAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			cameraAudio = gameObject.AddComponent<AudioSource>();
 			cameraAudio.loop=false;
 			cameraAudio.playOnAwake=false;
 			cameraAudio.clip=cameraS;
@@ -296,7 +296,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void catapultSounds (){
-			catapultSoundAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			catapultSoundAudio = gameObject.AddComponent<AudioSource>();
 			catapultSoundAudio.loop=false;
 			catapultSoundAudio.clip=catapultSound;
 			catapultSoundAudio.volume = catapultSoundVolume;
@@ -309,7 +309,7 @@ public class SoundController : MonoBehaviour
 			// Every other source is stopped before the intro is added, so the intro plays alone.
 			StopAllAudio ();
 			if(introAudio) Destroy(introAudio);
-			introAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			introAudio = gameObject.AddComponent<AudioSource>();
 			introAudio.loop=false;
 			introAudio.clip=intro;
 			// The intro volume is fixed at 0.6 here, so introVolume has no effect on this source.
@@ -326,7 +326,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void eggHatchingSound (){
-			eggHatchingAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			eggHatchingAudio = gameObject.AddComponent<AudioSource>();
 			eggHatchingAudio.loop=false;
 			eggHatchingAudio.clip=eggHatching;
 			eggHatchingAudio.volume = eggHatchingVolume;
@@ -335,7 +335,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void ratSound (){
-			ratAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			ratAudio = gameObject.AddComponent<AudioSource>();
 			ratAudio.loop=false;
 			ratAudio.clip=rat;
 			ratAudio.volume = ratVolume;
@@ -344,7 +344,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void blinkSound (){
-			blinkAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			blinkAudio = gameObject.AddComponent<AudioSource>();
 			blinkAudio.loop=false;
 			blinkAudio.clip=blink;
 			blinkAudio.volume = blinkVolume;
@@ -353,7 +353,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void qmSound (){
-			qmAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			qmAudio = gameObject.AddComponent<AudioSource>();
 			qmAudio.loop=false;
 			qmAudio.clip=qm;
 			qmAudio.volume = qmVolume;
@@ -363,7 +363,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void teleportSound (){
-			teleportAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			teleportAudio = gameObject.AddComponent<AudioSource>();
 			teleportAudio.loop=false;
 			teleportAudio.clip=teleport;
 			teleportAudio.volume = teleportVolume;
@@ -376,7 +376,7 @@ public class SoundController : MonoBehaviour
 			// level and background music.
 			StopAllAudio ();
 			if(finalSceneAudio) Destroy(finalSceneAudio);
-			finalSceneAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			finalSceneAudio = gameObject.AddComponent<AudioSource>();
 			finalSceneAudio.loop=true;
 			finalSceneAudio.clip=finalScene;
 			finalSceneAudio.volume = finalSceneVolume;
@@ -384,7 +384,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void mommySound (){
-			mommyAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			mommyAudio = gameObject.AddComponent<AudioSource>();
 			mommyAudio.loop=false;
 			mommyAudio.clip=mommy;
 			mommyAudio.volume = mommyVolume;
@@ -393,7 +393,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void rollingBallSound (){
-			rollingBallAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			rollingBallAudio = gameObject.AddComponent<AudioSource>();
 			rollingBallAudio.loop=false;
 			rollingBallAudio.clip=rollingBall;
 			rollingBallAudio.volume = rollingBallVolume;
@@ -402,7 +402,7 @@ public class SoundController : MonoBehaviour
 			}
 		
 		public virtual void eggHatchingShorterSound (){
-			eggHatchingShorterAudio = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+			eggHatchingShorterAudio = gameObject.AddComponent<AudioSource>();
 			eggHatchingShorterAudio.loop=false;
 			eggHatchingShorterAudio.clip=eggHatchingShorter;
 			eggHatchingShorterAudio.volume = eggHatchingShorterVolume;

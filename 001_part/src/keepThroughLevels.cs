@@ -24,7 +24,7 @@ public class keepThroughLevels : MonoBehaviour
         } else {
             // Stored before DontDestroyOnLoad so GetInstance returns this object even while the
             // scene is still loading.
-            instance = this as keepThroughLevels;
+            instance = this;
             UnityEngine.Object.DontDestroyOnLoad(gameObject);
         }
     }
