@@ -137,7 +137,7 @@ public class gameManager : MonoBehaviour {
         initScore = 0;
         bestScoreValueText = bestScoreValue.GetComponent<TextMesh>();
         // bestScore reads 0 until it is first saved.
-        bestScoreValueText.text = int.Parse(PlayerPrefs.GetInt("bestScore").ToString()).ToString();
+        bestScoreValueText.text = PlayerPrefs.GetInt("bestScore").ToString();
 
         scoreValueText = scoreValue.GetComponent<TextMesh>();
         scoreValueText.text = "0";
@@ -169,9 +169,9 @@ public class gameManager : MonoBehaviour {
 
             Vector3 pos = new Vector3(spikeSpawnPos.transform.position.x, (topBallSpawnPos.transform.position.y + bottomBallSpawnPos.transform.position.y) / 2, -7);
 
-            ms = Instantiate(milestonePrefab, pos, milestonePrefab.transform.rotation) as GameObject;
-            ms.transform.GetChild(0).GetComponent<MeshRenderer>().material.color = topBall.GetComponent<MeshRenderer>().material.color;
-            ms.transform.GetChild(1).transform.GetChild(0).GetComponent<ParticleRenderer>().material.color = topBall.GetComponent<MeshRenderer>().material.color;
+            milestone = Instantiate(milestonePrefab, pos, milestonePrefab.transform.rotation) as GameObject;
+            milestone.transform.GetChild(0).GetComponent<MeshRenderer>().material.color = topBall.GetComponent<MeshRenderer>().material.color;
+            milestone.transform.GetChild(1).transform.GetChild(0).GetComponent<ParticleRenderer>().material.color = topBall.GetComponent<MeshRenderer>().material.color;
             nextIsMilestone = false;
             milestoneNumber++;
             incSpeed();
@@ -382,8 +382,8 @@ public class gameManager : MonoBehaviour {
         // Each point adds 1 + levelCount to the running total, so level 3 gives 4 per point.
         // spawnScoreValue shows the same amount, so change both together.
         curScore += (1 + levelCount);
-        sceneScoreTextValueScript.changeScoreValue((curScore).ToString());
-        scoreValueText.text = (curScore).ToString();
+        sceneScoreTextValueScript.changeScoreValue(curScore.ToString());
+        scoreValueText.text = curScore.ToString();
         spawnScoreValue();
         
         calcBestScore();
@@ -547,27 +547,27 @@ public class gameManager : MonoBehaviour {
             // From level 5 on, the palette repeats by levelCount % 5. Remainders 2 and 4 use the
             // palettes that levels 4 and 2 use above, so level 7 looks like level 4 and level 9
             // like level 2. Remainders 0 and 1 leave bg3 as the previous theme set it.
-            kaldik = levelCount % 5;
-            if (kaldik == 0)
+            paletteIndex = levelCount % 5;
+            if (paletteIndex == 0)
             {
                 changeGameColor(new Color32(255, 129, 0, 255), new Color32(89, 74, 180, 255), new Color32(4, 217, 255, 255));
             }
-            if (kaldik == 1)
+            if (paletteIndex == 1)
             {
                 changeGameColor(new Color32(29, 45, 140, 159), new Color32(53, 193, 254, 255), new Color32(255, 133, 254, 255));
             }
-            if (kaldik == 2)
+            if (paletteIndex == 2)
             {
                 changeGameColor(new Color32(187, 88, 255, 255), new Color32(66, 155, 151, 255), new Color32(255, 231, 89, 255));
                 bg3.GetComponent<MeshRenderer>().material.color = new Color32(148, 220, 198, 255);
             }
-            if (kaldik == 3)
+            if (paletteIndex == 3)
             {
                 changeGameColor(new Color32(255, 255, 0, 255), new Color32(119, 119, 119, 0), new Color32(227, 25, 37, 255));
                 bg3.GetComponent<MeshRenderer>().material.color = new Color32(43, 36, 52, 255);
                 nextLevelBtn.transform.GetChild(0).GetComponent<MeshRenderer>().material.color = Color.black;
             }
-            if (kaldik == 4)
+            if (paletteIndex == 4)
             {
                 changeGameColor(new Color32(0, 159, 255, 255), new Color32(0, 0, 0, 255), new Color32(255, 128, 56, 255));
                 bg3.GetComponent<MeshRenderer>().material.color = new Color32(255, 255, 255, 255);
@@ -622,8 +622,8 @@ public class gameManager : MonoBehaviour {
     }
 
 
-    int kaldik;
-    private GameObject ms;
+    int paletteIndex;
+    private GameObject milestone;
     private void TapSelect()
     {
         
@@ -795,12 +795,10 @@ public class gameManager : MonoBehaviour {
 		if( topBall){
 
 			topBall.GetComponent<topBallScript>().setValues(true);
-			bool a = false;
-			a = topBall.GetComponent<topBallScript>().estcontact();
 			// When estcontact returns false, the ball is replaced by a fresh prefab instance at
 			// the same position and scale. The field must point at the new object because the old
 			// one is gone after this frame.
-			if(!a){
+			if(!topBall.GetComponent<topBallScript>().estcontact()){
 				Vector3 pos = topBall.transform.position;
 				Vector3 scale = topBall.transform.localScale;
 
@@ -813,9 +811,7 @@ public class gameManager : MonoBehaviour {
 	void swipedUp(){
 		if( bottomBall){
 			bottomBall.GetComponent<bottomBallScript>().setValues(true);
-			bool a = false;
-			a = bottomBall.GetComponent<bottomBallScript>().estcontact();
-			if(!a){
+			if(!bottomBall.GetComponent<bottomBallScript>().estcontact()){
 				
 				Vector3 pos = bottomBall.transform.position;
                 Vector3 scale = bottomBall.transform.localScale;
@@ -1140,12 +1136,12 @@ public class gameManager : MonoBehaviour {
         {
             Destroy(bottomBall);
         }
-        if (ms)
+        if (milestone)
         {
-            Destroy(ms);
+            Destroy(milestone);
         }
-		// Only objects tagged "spike" are removed here. Milestones are removed through ms, which
-		// holds only the latest one.
+		// Only objects tagged "spike" are removed here. Milestones are removed through milestone,
+		// which holds only the latest one.
 		GameObject[] destroyAll = GameObject.FindGameObjectsWithTag("spike");
 		foreach (GameObject i in destroyAll) {
             Destroy(i);
